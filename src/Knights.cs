@@ -29,12 +29,12 @@ public class Knights : MonoBehaviour
     public bool attack;
 
     /// <summary>
-    /// First idle knight among the parent's children; the last child is never checked. Falls back
-    /// to this knight, so the result is never null.
+    /// First idle knight among the parent's children. Falls back to this knight, so the result is
+    /// never null.
     /// </summary>
     Transform GetFree()
     {
-        for (int i = 0; i < transform.parent.GetChildCount()-1; i++)
+        for (int i = 0; i < transform.parent.GetChildCount(); i++)
         {
             if (transform.parent.GetChild(i).gameObject.GetComponent<Knights>() != null)
             {

@@ -85,9 +85,8 @@ public class Post : MonoBehaviour
 
         }
 
-        // Counts are not refreshed after the first move, so with 3 and 0 both blocks run and two
-        // attackers move.
-        if (q2cnt - q1cnt > 0 && q1cnt == 0)//одна из групп пустая, надо перечислить 1 из группы q2 к q1
+        // Counts are not refreshed after the first move, so only one of the two blocks runs.
+        else if (q2cnt - q1cnt > 0 && q1cnt == 0)//одна из групп пустая, надо перечислить 1 из группы q2 к q1
         {
             Transform enemy = q2.gameObject.GetComponent<Knights>().theyKick[q2.gameObject.GetComponent<Knights>().theyKick.Count - 1];
 
