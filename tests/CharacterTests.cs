@@ -1,19 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 // Jobs 8 to 12, through the Level scene of the start.
 public class CharacterTests
 {
-    static Transform Find(string name)
-    {
-        return PlayerTests.Find(name);
-    }
-
-    static void Run(params string[] commands)
-    {
-        PlayerTests.Run(commands);
-    }
-
     static string State(string name)
     {
         return Find(name).GetChild(0).GetComponent<Animator>().state;
@@ -30,7 +21,7 @@ public class CharacterTests
     [Fact]
     public void Villagers_wander_at_home_flee_the_player_and_knights_pause_facing_them_and_die_below_zero()
     {
-        MenuTests.Run("Level", "wait 4");
+        Start("Level", "wait 4");
         foreach (string name in new[] { "Villager1", "Villager2", "Villager3", "Villager4" })
             Assert.True(Vector3.Distance(Find(name).position, Find(name).parent.position) < 3.2f);
 
@@ -57,7 +48,7 @@ public class CharacterTests
         Assert.Same(Find("Knight1"), Find("Villager3").GetComponent<Humans>().player);
         Assert.True(Find("Villager3").GetComponent<Humans>().run);
 
-        PlayerTests.Body("Villager2").HP = -1;
+        Body("Villager2").HP = -1;
         Run("wait 0.1");
         Assert.Null(Find("Villager2").GetComponent<Humans>());
         Assert.Equal("dead", State("Villager2"));
@@ -67,7 +58,7 @@ public class CharacterTests
     [Fact]
     public void Knights_wander_near_the_player_and_fight_a_warrior_that_enters_their_trigger()
     {
-        MenuTests.Run("Level", "wait 3");
+        Start("Level", "wait 3");
         foreach (string name in new[] { "Knight1", "Knight2", "Knight3" })
             Assert.True(Vector3.Distance(Find(name).position, Find("Player").position) < 4.5f);
 
@@ -83,14 +74,14 @@ public class CharacterTests
         Assert.True(Vector3.Distance(knight.position, warrior.position) <= 1.05f);
         Assert.Equal("attack", State("Knight1"));
         Assert.Equal("attack", State("Warrior1"));
-        Assert.InRange(PlayerTests.Body("Warrior1").HP, 40, 80);
-        Assert.InRange(PlayerTests.Body("Knight1").HP, 140, 180);
+        Assert.InRange(Body("Warrior1").HP, 40, 80);
+        Assert.InRange(Body("Knight1").HP, 140, 180);
     }
 
     [Fact]
     public void A_busy_knight_hands_a_new_warrior_to_a_free_one_even_the_last_of_its_parent()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         for (int i = 1; i <= 2; i++)
         {
             Knights busy = Find("Knight" + i).GetComponent<Knights>();
@@ -110,7 +101,7 @@ public class CharacterTests
     [Fact]
     public void Warriors_wander_at_their_post_and_die_below_zero_and_their_knight_turns_to_the_next()
     {
-        MenuTests.Run("Level", "wait 4");
+        Start("Level", "wait 4");
         foreach (string name in new[] { "Warrior1", "Warrior2", "Warrior3" })
             Assert.True(Vector3.Distance(Find(name).position, Find("Warriors").position) < 3.2f);
 
@@ -121,7 +112,7 @@ public class CharacterTests
         Find("Warrior2").GetComponent<Warriors>().player = knight;
         knight.GetComponent<Knights>().theyKick.Add(Find("Warrior2"));
 
-        PlayerTests.Body("Warrior1").HP = -1;
+        Body("Warrior1").HP = -1;
         Run("wait 0.1");
 
         Assert.Equal("Dead", Find("Warrior1").tag);
@@ -133,47 +124,37 @@ public class CharacterTests
     [Fact]
     public void A_dying_knight_loses_its_indicator_hands_on_its_attackers_and_the_last_one_loses_the_game()
     {
-        MenuTests.Run("Level", "wait 0.1");
+        Start("Level", "wait 0.1");
         Knights knight = Find("Knight1").GetComponent<Knights>();
         knight.theyKick.Add(Find("Warrior1"));
         Run("wait 0.02");
 
-        PlayerTests.Body("Knight1").HP = -1;
+        Body("Knight1").HP = -1;
         Run("wait 0.1");
 
         Assert.Equal("Dead", Find("Knight1").tag);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Knight").Length);
         Transform heir = Find("Warrior1").GetComponent<Warriors>().player;
         Assert.Contains(Find("Warrior1"), heir.GetComponent<Knights>().theyKick);
-        Assert.Equal(2, IndicatorCount());
+        Assert.Equal(2, CanvasChildren("Indicator").Count);
         Assert.Null(GameObject.Find("LoosePanel"));
 
-        PlayerTests.Body("Knight2").HP = -1;
-        PlayerTests.Body("Knight3").HP = -1;
+        Body("Knight2").HP = -1;
+        Body("Knight3").HP = -1;
         Run("wait 0.1");
 
-        Assert.Equal(0, IndicatorCount());
+        Assert.Empty(CanvasChildren("Indicator"));
         Assert.NotNull(GameObject.Find("LoosePanel"));
         Assert.Equal("Dead", Find("Player").GetComponent<Animator>().state);
         Vector3 frozen = Find("Player").position;
-        Run(PlayerTests.Click(new Vector3(3, 0, 3)), "wait 1");
+        Run(Click(new Vector3(3, 0, 3)), "wait 1");
         Assert.Equal(frozen, Find("Player").position);
-    }
-
-    static int IndicatorCount()
-    {
-        int count = 0;
-        Transform canvas = Find("Canvas");
-        for (int i = 0; i < canvas.GetChildCount(); i++)
-            if (canvas.GetChild(i).name == "Indicator")
-                count++;
-        return count;
     }
 
     [Fact]
     public void Post_moves_one_attacker_from_the_knight_with_most_to_the_one_with_fewest()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         Knights crowded = Find("Knight1").GetComponent<Knights>();
         foreach (string name in new[] { "Warrior1", "Warrior2", "Warrior3" })
             crowded.theyKick.Add(Find(name));
@@ -193,7 +174,7 @@ public class CharacterTests
     [Fact]
     public void A_villager_in_a_portal_goes_to_the_other_village_five_ahead_and_wanders_there()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         Transform villager = Find("Villager1"), village = Find("Village2");
         villager.position = Find("1").position;
         Run("wait 0.02");

@@ -1,35 +1,15 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 // Jobs 4 to 7, through the Level scene of the start, driven by clicks at screen points.
 public class PlayerTests
 {
-    public static void Run(params string[] commands)
-    {
-        MenuTests.Run(null, commands);
-    }
-
-    public static Transform Find(string name)
-    {
-        return GameObject.Find(name).transform;
-    }
-
-    public static HPup Body(string name)
-    {
-        return Find(name).GetChild(0).GetComponent<HPup>();
-    }
-
-    public static string Click(Vector3 world)
-    {
-        Vector3 s = Camera.main.WorldToScreenPoint(world);
-        return "click " + s.x + " " + s.y;
-    }
-
     [Fact]
     public void A_click_on_the_ground_sends_the_player_there_turning_toward_it_and_places_the_cursor()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         Run(Click(new Vector3(3, 0, 3)));
         Assert.True(Vector3.Distance(Find("Cursor").position, new Vector3(3, 0, 3)) < 0.1f);
 
@@ -43,7 +23,7 @@ public class PlayerTests
     [Fact]
     public void The_move_stays_inside_the_bounds_and_a_click_on_the_wall_stops_it()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         Run(Click(new Vector3(16, 0, 0)), "wait 3");
         Assert.InRange(Find("Player").position.x, 11.9f, 12f);
 
@@ -59,7 +39,7 @@ public class PlayerTests
     public void A_second_click_at_the_cursor_makes_a_faster_run_and_a_jump_and_a_third_one_calls_it_off()
     {
         Vector3 spot = new Vector3(-5, 0, 0);
-        MenuTests.Run("Level");
+        Start("Level");
         Run(Click(spot), Click(spot));
         SpriteRenderer cursor = Find("Cursor").GetComponent<SpriteRenderer>();
         Assert.Equal(Color.red, cursor.color);
@@ -82,7 +62,7 @@ public class PlayerTests
     [Fact]
     public void A_clicked_villager_is_chased_taken_into_the_hand_and_eaten_and_the_last_one_wins()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         Run(Click(Find("Villager1").position));
         for (int i = 0; i < 250 && Find("Villager1").parent != Find("Hand"); i++)
             Run("wait 0.02");
@@ -105,7 +85,7 @@ public class PlayerTests
     [Fact]
     public void The_kick_hurts_and_throws_warriors_and_villagers_in_range_nearer_ones_farther()
     {
-        MenuTests.Run("Level");
+        Start("Level");
         Find("Villager1").position = new Vector3(1, 0, 0.5f);
         Find("Warrior1").position = new Vector3(3, 0, 0.5f);
 
@@ -124,7 +104,7 @@ public class PlayerTests
     [Fact]
     public void ShakeCam_shakes_the_camera_up_to_half_a_unit_for_two_tenths_of_a_second()
     {
-        MenuTests.Run("Level", "send Player ShakeCam");
+        Start("Level", "send Player ShakeCam");
         Vector3 offset = Find("Main Camera").position - new Vector3(0, 16, -16);
         Assert.InRange(offset.x, 0, 0.5f);
         Assert.InRange(offset.y, 0, 0.5f);
