@@ -28,6 +28,12 @@ namespace UnityEngine
             return objects.Where(g => g.activeInHierarchy).ToList();
         }
 
+        // The components of type T on the active objects of the scene.
+        internal static List<T> Components<T>()
+        {
+            return Live().SelectMany(g => g.components.OfType<T>()).ToList();
+        }
+
         // Keeps an object and its children out of the scene, as a prefab: Instantiate puts copies in.
         public static GameObject Prefab(GameObject original)
         {
@@ -59,7 +65,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours()
         {
-            return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            return Components<MonoBehaviour>().Where(b => b.enabled).ToList();
         }
 
         static void Begin(MonoBehaviour b)
@@ -89,7 +95,7 @@ namespace UnityEngine
                 else if ((r.wait -= Time.deltaTime) <= 0)
                     Step(r);
             Physics.Step(Time.deltaTime);
-            foreach (Animator a in Live().SelectMany(g => g.components.OfType<Animator>()).Where(a => a.enabled).ToList())
+            foreach (Animator a in Components<Animator>().Where(a => a.enabled))
                 a.Advance(Time.deltaTime);
             Mouse();
             foreach (Object o in doomed.ToList())

@@ -100,7 +100,7 @@ namespace UnityEngine
 
         static List<Collider> Colliders()
         {
-            return Engine.Live().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            return Engine.Components<Collider>().Where(c => c.enabled).ToList();
         }
 
         // The nearest solid collider on the ray.
@@ -143,7 +143,7 @@ namespace UnityEngine
         // One frame: bodies move and fall, then the pairs that start or stop touching are told.
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in Engine.Live().SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody body in Engine.Components<Rigidbody>())
             {
                 body.velocity += gravity * dt;
                 Vector3 p = body.transform.position + body.velocity * dt;
