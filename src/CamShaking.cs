@@ -19,12 +19,14 @@ public class CamShaking : MonoBehaviour
             // Start.
             this.transform.localPosition = position + new Vector3(Random.Range(0f, 0.5f), Random.Range(0f, 0.5f), 0f);
             delta -= Time.deltaTime;
+            if (delta <= 0f)
+                this.transform.localPosition = position;
         }
     }
 
     public void Shake()
     {
-        // A shake lasts 0.2 seconds of frames.
+        // A shake lasts 0.2 seconds of frames, and the camera then goes back to its place.
         delta = 0.2f;
     }
 }

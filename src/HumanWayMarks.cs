@@ -16,12 +16,12 @@ public class HumanWayMarks : MonoBehaviour
         public void Update(Rect rect)
         {
             Vector3 screenPos = Camera.main.WorldToViewportPoint(target.transform.position);
-            // Points behind the camera come back mirrored. Flipping x and y puts the mark on the
-            // side the target is actually on.
+            // Points behind the camera come back mirrored. Mirroring x and y back about the centre
+            // puts the mark on the side the target is actually on.
             if (screenPos.z < 0)
             {
-                screenPos.x = -screenPos.x;
-                screenPos.y = -screenPos.y;
+                screenPos.x = 1 - screenPos.x;
+                screenPos.y = 1 - screenPos.y;
             }
 
 

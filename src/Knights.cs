@@ -134,6 +134,7 @@ public class Knights : MonoBehaviour
             if (theyKick.Count > 0)
             {
                 enemy = theyKick[0];
+                inFight = true;
             }
         }
     }

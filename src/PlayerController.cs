@@ -127,6 +127,8 @@ public class PlayerController : MonoBehaviour
 
             lastPosition = positionCursor.transform.position;
             movingPosition.y = transform.position.y;
+            movingPosition.x = Mathf.Clamp(movingPosition.x, botBound.position.x, topBound.position.x);
+            movingPosition.z = Mathf.Clamp(movingPosition.z, botBound.position.z, topBound.position.z);
         }
 
 
@@ -153,12 +155,12 @@ public class PlayerController : MonoBehaviour
                 GetComponent<Animator>().SetTrigger("Run");
                 if (jump)
                 {
-                      // Steps are velocity units per frame, not scaled by time.
-                      transform.position += (movingPosition - transform.position).normalized * velocity * 1.5f;
+                      // Steps are velocity units per frame, not scaled by time, and end at the destination.
+                      transform.position += (movingPosition - transform.position).normalized * Mathf.Min(velocity * 1.5f, distance);
                 }
                 else
                 {
-                    transform.position += (movingPosition - transform.position).normalized * velocity;
+                    transform.position += (movingPosition - transform.position).normalized * Mathf.Min(velocity, distance);
                 }
             }
 

@@ -46,6 +46,9 @@ public class HudTests
         Run("wait 0.02");
         Assert.Equal(new Color(colour.r, colour.g, colour.b, 1), marks[0].GetComponent<Image>().color);
         Assert.Equal(-400, marks[0].localPosition.x);
+        Find("Villager1").position = new Vector3(20, 0, -60);
+        Run("wait 0.02");
+        Assert.Equal(400, marks[0].localPosition.x);
 
         Object.Destroy(Find("Villager1").gameObject);
         Run("wait 0.04");

@@ -18,6 +18,10 @@ public class PlayerTests
         Assert.True(Vector3.Distance(Find("Player").position, new Vector3(3, 0, 3)) < 0.1f);
         Assert.True(Vector3.Distance(Find("Player").forward, new Vector3(1, 0, 1).normalized) < 0.05f);
         Assert.Equal("Idle", Find("Player").GetComponent<Animator>().state);
+
+        Find("Player").GetComponent<PlayerController>().velocity = 10;
+        Run(Click(new Vector3(-3, 0, 0)), "wait 0.1");
+        Assert.True(Vector3.Distance(Find("Player").position, new Vector3(-3, 0, 0)) < 0.1f);
     }
 
     [Fact]
@@ -26,6 +30,10 @@ public class PlayerTests
         Start("Level");
         Run(Click(new Vector3(16, 0, 0)), "wait 3");
         Assert.InRange(Find("Player").position.x, 11.9f, 12f);
+
+        Run(Click(new Vector3(0, 0, 16)).Replace("click", "press"), "wait 4");
+        Assert.InRange(Find("Player").position.z, 11.9f, 12f);
+        Run("release");
 
         Run(Click(new Vector3(0, 0, -8)), "wait 0.5", Click(new Vector3(-9, 2, -4)));
         Vector3 stopped = Find("Player").position;

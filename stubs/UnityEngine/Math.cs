@@ -221,6 +221,11 @@ namespace UnityEngine
         {
             return MathF.Abs(f);
         }
+
+        public static float Min(float a, float b)
+        {
+            return MathF.Min(a, b);
+        }
     }
 
     // One generator with a fixed seed, set anew when a scene loads, so that runs repeat.
