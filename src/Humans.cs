@@ -57,11 +57,11 @@ public class Humans : MonoBehaviour
             // Clearing runned lets the pause timer reload to time once fleeing stops.
             runned = false;
             timer = 0;
-            Vector3 need = new Vector3(transform.position.x - player.position.x, 0, transform.position.z - player.position.z).normalized;
-            transform.position += need * speed * Time.deltaTime;
+            Vector3 direction = new Vector3(transform.position.x - player.position.x, 0, transform.position.z - player.position.z).normalized;
+            transform.position += direction * speed * Time.deltaTime;
             // rotationSpeed is used directly as the Lerp factor, so 1 snaps to the target rotation
             // and 0 never turns.
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(need), rotationSpeed);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), rotationSpeed);
             transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("attack", false);
             transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("idle", false);
             transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("run", true);
@@ -80,8 +80,8 @@ public class Humans : MonoBehaviour
 
             runned = true;
             timer -= Time.deltaTime;
-            Vector3 need = new Vector3(transform.position.x - player.position.x, 0, transform.position.z - player.position.z).normalized;
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(-need), rotationSpeed);
+            Vector3 direction = new Vector3(transform.position.x - player.position.x, 0, transform.position.z - player.position.z).normalized;
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(-direction), rotationSpeed);
             transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("attack", false);
             transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("idle", true);
             transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("run", false);

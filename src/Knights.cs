@@ -38,10 +38,10 @@ public class Knights : MonoBehaviour
         {
             if (transform.parent.GetChild(i).gameObject.GetComponent<Knights>() != null)
             {
-                Transform asd = transform.parent.GetChild(i);
-                if (!asd.gameObject.GetComponent<Knights>().inFight)
+                Transform knight = transform.parent.GetChild(i);
+                if (!knight.gameObject.GetComponent<Knights>().inFight)
                 {
-                    return asd;
+                    return knight;
                 }
             }
         }
@@ -62,37 +62,37 @@ public class Knights : MonoBehaviour
                 inFight = true;
             }
         }
-        Warriors fu = other.gameObject.GetComponent<Warriors>();
-        if (fu != null&&other.gameObject.tag=="Warrior" ) {
+        Warriors warrior = other.gameObject.GetComponent<Warriors>();
+        if (warrior != null&&other.gameObject.tag=="Warrior" ) {
 
             // A Warrior not yet attacking is handed to an idle sibling if this knight is busy,
             // otherwise to this knight.
-            if (!fu.attack)
+            if (!warrior.attack)
             {
                 if (inFight)
                 {
-                    Transform bebo = GetFree();
-                    if (bebo != null)
+                    Transform freeKnight = GetFree();
+                    if (freeKnight != null)
                     {
-                        fu.player = bebo;
-                        fu.attack = true;
-                        bebo.gameObject.GetComponent<Knights>().inFight = true;
-                        bebo.gameObject.GetComponent<Knights>().enemy = other.transform;
-                        bebo.gameObject.GetComponent<Knights>().attack = true;
-                        bebo.gameObject.GetComponent<Knights>().theyKick.Add(other.transform);
+                        warrior.player = freeKnight;
+                        warrior.attack = true;
+                        freeKnight.gameObject.GetComponent<Knights>().inFight = true;
+                        freeKnight.gameObject.GetComponent<Knights>().enemy = other.transform;
+                        freeKnight.gameObject.GetComponent<Knights>().attack = true;
+                        freeKnight.gameObject.GetComponent<Knights>().theyKick.Add(other.transform);
                     }
                     else
                     {
-                        fu.player = gameObject.transform;
-                        fu.attack = true;
+                        warrior.player = gameObject.transform;
+                        warrior.attack = true;
                         inFight = true;
                         theyKick.Add(other.transform);
                     }
                 }
                 else
                 {
-                    fu.player = gameObject.transform;
-                    fu.attack = true;
+                    warrior.player = gameObject.transform;
+                    warrior.attack = true;
                     inFight = true;
                     enemy = other.transform;
                     attack = true;
@@ -101,11 +101,11 @@ public class Knights : MonoBehaviour
             }
 
             // Reached for every Warrior, including ones already attacking.
-            fu.attack = true;
+            warrior.attack = true;
             if (!inFight)
             {
-                fu.player = gameObject.transform;
-                fu.attack = true;
+                warrior.player = gameObject.transform;
+                warrior.attack = true;
                 inFight = true;
                 enemy = other.transform;
                 theyKick.Add(other.transform);
@@ -113,7 +113,7 @@ public class Knights : MonoBehaviour
         }
 
     }
-    IEnumerator TestCoroutine()
+    IEnumerator NewPosAfterDelay()
     {
         corut = true;
         yield return new WaitForSeconds(1.5f);
@@ -123,7 +123,7 @@ public class Knights : MonoBehaviour
     /// <summary>
     /// Drops the current enemy once it is dying and moves to the next queued attacker.
     /// </summary>
-    void TrupoEb()
+    void DropDyingEnemy()
     {
         if (enemy != null&&enemy.gameObject.GetComponent<Die>()!=null)
         {
@@ -165,7 +165,7 @@ public class Knights : MonoBehaviour
     }
     void Update()
     {
-        TrupoEb();
+        DropDyingEnemy();
         if (dead)
         {
             // Throws if no object is named Canvas or it lacks AlliesIndicator.
@@ -187,7 +187,7 @@ public class Knights : MonoBehaviour
         // wandering follows the player.
         if (!corut)
         {
-            StartCoroutine(TestCoroutine());
+            StartCoroutine(NewPosAfterDelay());
         }
 
         // A queued attacker always overrides the cleared state above, and the attack animation is
@@ -204,13 +204,13 @@ public class Knights : MonoBehaviour
         if (attack && enemy != null)
         {
             // Direction from this knight to the enemy, flattened to the ground plane.
-            Vector3 need = -new Vector3(transform.position.x - enemy.position.x, 0, transform.position.z - enemy.position.z).normalized;
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(need), rotationSpeed);
+            Vector3 direction = -new Vector3(transform.position.x - enemy.position.x, 0, transform.position.z - enemy.position.z).normalized;
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), rotationSpeed);
             // Beyond rangeMax the knight closes in; within it the knight stands and plays the
             // attack animation.
             if (Vector3.Distance(transform.position, enemy.position) > rangeMax)
             {
-                transform.position += need * speed * Time.deltaTime;
+                transform.position += direction * speed * Time.deltaTime;
                 transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("attack", false);
                 transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("idle", false);
                 transform.GetChild(0).gameObject.GetComponent<Animator>().SetBool("run", true);
