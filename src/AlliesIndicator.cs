@@ -46,7 +46,7 @@ public class AlliesIndicator : MonoBehaviour
     {
 	}
 
-    public void RemoveCookie()
+    public void RemoveIndicator()
     {
         // The panel and Cry fire when the last indicator is popped. Calling this again on an empty
         // stack throws.

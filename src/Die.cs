@@ -47,25 +47,25 @@ public class Die : MonoBehaviour
             //Change for all Warriors parameter player to random Knight
             Transform[] trs = this.gameObject.GetComponent<Knights>().theyKick.ToArray();
 
-            GameObject[] knigs = GameObject.FindGameObjectsWithTag("Knight");
+            GameObject[] knights = GameObject.FindGameObjectsWithTag("Knight");
 
 
             foreach (Transform t in trs)
             {
                 // The int Range excludes the max, and with no knights it returns 0. That is why
                 // the length guard follows.
-                int random = Random.Range(0, knigs.Length);
+                int random = Random.Range(0, knights.Length);
 
-                if (knigs.Length == 0)
+                if (knights.Length == 0)
                     continue;
                 if (t.gameObject.GetComponent<Warriors>() != null)
                 {
-                    t.gameObject.GetComponent<Warriors>().player = knigs[random].transform;
+                    t.gameObject.GetComponent<Warriors>().player = knights[random].transform;
                 }
-                if (knigs[random].GetComponent<Knights>() == null)
+                if (knights[random].GetComponent<Knights>() == null)
                     continue;
                 // An attacker without Warriors is still added to the new knight's list.
-                knigs[random].GetComponent<Knights>().theyKick.Add(t);
+                knights[random].GetComponent<Knights>().theyKick.Add(t);
             }
 
         }

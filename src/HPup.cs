@@ -105,19 +105,19 @@ public class HPup : MonoBehaviour
             }
             if (this.transform.parent.tag == "Knight")
             {
-                Knights war = this.transform.parent.gameObject.GetComponent<Knights>();
-                if (war != null)
+                Knights knight = this.transform.parent.gameObject.GetComponent<Knights>();
+                if (knight != null)
                 {
-                    war.dead = true;
+                    knight.dead = true;
                 }
             }
 
             if (this.transform.parent.tag == "Human")
             {
-                Humans war = this.transform.parent.gameObject.GetComponent<Humans>();
-                if (war != null)
+                Humans human = this.transform.parent.gameObject.GetComponent<Humans>();
+                if (human != null)
                 {
-                    war.dead = true;
+                    human.dead = true;
                 }
             }
         }

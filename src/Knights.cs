@@ -169,7 +169,7 @@ public class Knights : MonoBehaviour
         if (dead)
         {
             // Throws if no object is named Canvas or it lacks AlliesIndicator.
-            GameObject.Find("Canvas").GetComponent<AlliesIndicator>().RemoveCookie();
+            GameObject.Find("Canvas").GetComponent<AlliesIndicator>().RemoveIndicator();
             Destroy(GetComponent<Rigidbody>());
             Destroy(GetComponent<CapsuleCollider>());
             gameObject.AddComponent<Die>();

@@ -43,22 +43,22 @@ public class Post : MonoBehaviour
 
         foreach (GameObject h in kn)
         {
-            Transform hum = h.transform;
+            Transform knight = h.transform;
 
-            Knights hs = hum.gameObject.GetComponent<Knights>();
-            if (hs == null)
+            Knights k = knight.gameObject.GetComponent<Knights>();
+            if (k == null)
                 continue;
 
-            if (hs.theyKick.Count < q1cnt)
+            if (k.theyKick.Count < q1cnt)
             {
-                q1 = hum;
-                q1cnt = hs.theyKick.Count;
+                q1 = knight;
+                q1cnt = k.theyKick.Count;
             }
 
-            if (hs.theyKick.Count > q2cnt)
+            if (k.theyKick.Count > q2cnt)
             {
-                q2 = hum;
-                q2cnt = hs.theyKick.Count;
+                q2 = knight;
+                q2cnt = k.theyKick.Count;
             }
         }
 
