@@ -13,10 +13,8 @@ public class PKick : MonoBehaviour
         if (tag == "Human" || tag == "Knight" || tag == "Warrior")
         {
 
-            HPup getScript = transform.GetChild(0).gameObject.GetComponent<HPup>();
-
             // Damage is a float between damageMin and damageMax, 30 to 40 by default.
-            getScript.HP -= Random.RandomRange(damageMin, damageMax);
+            transform.GetChild(0).gameObject.GetComponent<HPup>().HP -= Random.RandomRange(damageMin, damageMax);
         }
     }
 

@@ -12,11 +12,10 @@ public class Teleport : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Human") 
 		{
-			Humans H = other.gameObject.GetComponent<Humans> ();
-			string name = gameObject.name;
+			Humans human = other.gameObject.GetComponent<Humans> ();
 			// The portal named "1" sends civilians under the second sibling's first child. Any
 			// other name sends them under the first sibling's.
-			if (name == "1") 
+			if (gameObject.name == "1") 
 			{
 				other.transform.parent = gameObject.transform.parent.GetChild (1).GetChild (0);
 			} 
@@ -25,7 +24,7 @@ public class Teleport : MonoBehaviour
 				other.transform.parent = gameObject.transform.parent.GetChild (0).GetChild (0);
 			}
 			// Pick a new wander point after reparenting so it is based on the new area.
-			H.newPosit = H.NewPos ();
+			human.newPosit = human.NewPos ();
 
 			// Drop the civilian 5 units in front of the destination area's root.
 			other.transform.position = other.transform.parent.parent.position + (other.transform.parent.parent.forward * 5);
