@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-// Jobs 8 to 12, through the Level scene of the start.
+// Villagers, knights, warriors, the post and the portals, through the Level scene of the start.
 public class CharacterTests
 {
     static string State(string name)

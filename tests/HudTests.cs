@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Scene;
 
-// Jobs 13 to 16, through the Level scene of the start.
+// The archer, the HUD, dragging the personage and PKick, through the Level scene of the start.
 public class HudTests
 {
     [Fact]

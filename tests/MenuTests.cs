@@ -6,7 +6,7 @@ using static Scene;
 // The engine stand-in is one static world, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1 to 3, through the Menu scene of the start.
+// The banner ad, the music and the play button, through the Menu scene of the start.
 public class MenuTests
 {
     [Fact]

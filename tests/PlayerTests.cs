@@ -3,7 +3,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Scene;
 
-// Jobs 4 to 7, through the Level scene of the start, driven by clicks at screen points.
+// The player: moves, bounds, jump, eating, kick and camera shake, through the Level scene of the
+// start, driven by clicks at screen points.
 public class PlayerTests
 {
     [Fact]
