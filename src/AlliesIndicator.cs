@@ -32,13 +32,13 @@ public class AlliesIndicator : MonoBehaviour
 
     GameObject GenerateNewIndicator(int i)
     {
-        GameObject temp = Instantiate(prefab);
-        temp.transform.parent = canvas;
-        temp.GetComponent<RectTransform>().pivot = new Vector3(1f, 1f);
+        GameObject indicator = Instantiate(prefab);
+        indicator.transform.parent = canvas;
+        indicator.GetComponent<RectTransform>().pivot = new Vector3(1f, 1f);
         // With a top-right pivot, indicator 0 sits in the canvas's top-right corner and each next
         // one is 50 units further left.
-        temp.transform.localPosition = new Vector3(rect.xMax - i * 50f, rect.yMax);
-        return temp;
+        indicator.transform.localPosition = new Vector3(rect.xMax - i * 50f, rect.yMax);
+        return indicator;
     }
 
 	// Update is called once per frame

@@ -20,8 +20,8 @@ public class PowerKick : MonoBehaviour
 
 				// Health lives on the first child's HPup, so every tagged target needs that child
 				// and component.
-				HPup HP = h.transform.GetChild (0).gameObject.GetComponent<HPup> ();
-				HP.HP -= Random.RandomRange (damageMin, damageMax);
+				HPup hpp = h.transform.GetChild (0).gameObject.GetComponent<HPup> ();
+				hpp.HP -= Random.RandomRange (damageMin, damageMax);
 
 				Vector3 direction = new Vector3 (h.gameObject.transform.position.x - transform.position.x, 0, h.gameObject.transform.position.z - transform.position.z);
 
